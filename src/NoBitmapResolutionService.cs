@@ -1,0 +1,71 @@
+/*
+ * Resolves type names for a design surface through Type.GetType, treating names that start with
+ * "System.Drawing.Bitmap" specially in the two-argument lookup. The public overload maps them to
+ * object, while the explicit interface version returns null, so the result depends on whether the
+ * caller holds the class or the interface. The GetAssembly overloads look up a type from the
+ * assembly's full name and return the assembly of that type.
+ */
+using System;
+using System.ComponentModel.Design;
+using System.Reflection;
+
+namespace RentaZo.Localization
+{
+	internal class NoBitmapResolutionService : System.ComponentModel.Design.ITypeResolutionService
+	{
+		// класс, который является фильтром определений типов, отсеивает определение типа Bitmap
+		// возвращать объект типа Bitmap невозможно в силу отсутствия пути в кодовой базе
+		// необходимо, так как по умолчанию ресурсы .resx, используемых окон содержат Bitmap объекты
+		// при попытке его загрузить произойдет ошибка
+		public Assembly GetAssembly(AssemblyName name, bool throwOnError)
+		{
+			return Assembly.GetAssembly(GetType(name.FullName, throwOnError));
+		}
+
+		public Assembly GetAssembly(AssemblyName name)
+		{
+			return Assembly.GetAssembly(GetType(name.FullName));
+		}
+
+		public string GetPathOfAssembly(AssemblyName name)
+		{
+			return name.CodeBase;
+		}
+
+		public Type GetType(string name, bool throwOnError, bool ignoreCase)
+		{
+			Type type = Type.GetType(name, throwOnError, ignoreCase);
+			return type;
+		}
+
+		public Type GetType(string name, bool throwOnError)
+		{
+			if (name.StartsWith("System.Drawing.Bitmap"))
+				return typeof(object);
+			Type type = Type.GetType(name, throwOnError);
+			return type;
+		}
+
+		public Type GetType(string name)
+		{
+			Type type = Type.GetType(name);
+			return type;
+		}
+
+		public void ReferenceAssembly(AssemblyName name)
+		{
+		}
+
+		/// <summary>
+		/// Designer code calling through ITypeResolutionService reaches this version, not the
+		/// public overload above; the prefix check is case-sensitive.
+		/// </summary>
+		Type ITypeResolutionService.GetType(string name, bool throwOnError)
+		{
+			if (name.StartsWith("System.Drawing.Bitmap"))
+				return null;
+			Type type = Type.GetType(name, throwOnError);
+			return type;
+		}
+	}
+}
