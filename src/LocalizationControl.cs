@@ -2,22 +2,13 @@ using System;
 using System.Collections;
 using System.Drawing;
 
-using Crownwood.DotNetMagic.Common;
-using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Docking;
-using Crownwood.DotNetMagic.Forms;
-using Crownwood.DotNetMagic.Menus;
 
 using RentaZo.ApplicationFramework;
 using RentaZo.Controls;
 using RentaZo.Controls.TranslationMemory;
 using RentaZo.Common;
-using RentaZo.Common.Application;
-using RentaZo.DataAccess;
 using RentaZo.Translation;
-using RentaZo.General; // last.
-using MQApplication = RentaZo.Common.Application.Application;
-using LinguisticApplication = RentaZo.Common.Application.Application;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Commands;

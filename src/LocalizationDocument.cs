@@ -13,22 +13,12 @@ using RentaZo.Translation;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
 using System.Collections;
-using RentaZo.ApplicationFramework.Forms;
 using RentaZo.Common;
-using RentaZo.Common.HealthCheck;
-using RentaZo.Translation.FilterConfigDefinitions;
 using RentaZo.DocConverters.RESX;
-using RentaZo.Framework;
-using RentaZo.Framework.LogWrapper;
-using RentaZo.Common.CommonFilter;
 using RentaZo.ApplicationFramework;
-using RentaZo.Controls.VirtualizingDataGridView;
-using RentaZo.Framework.FileSystemWrapper;
 using System.Threading;
 using System.ComponentModel.Design.Serialization;
 using System.IO;
-using RentaZo.Common.AdaptiveTranslation;
-using RentaZo.DocConverterFramework;
 using RentaZo.Controls;
 
 namespace RentaZo.Localization

@@ -1,12 +1,9 @@
 using System;
 
-using RentaZo.General;
 using RentaZo.Controls;
 using RentaZo.Common;
 using RentaZo.Translation;
-using RentaZo.Framework;
 using RentaZo.ApplicationFramework;
-using RentaZo.Common.Application;
 
 namespace RentaZo.Localization
 {

@@ -435,7 +435,8 @@ namespace RentaZo.Localization
                         }
                         else
                         {
-                            fieldist2 = elements[ancestor] as Hashtable;
+                            // A dotted parent such as "splitContainer1.Panel1" goes on from its object.
+                            fieldist2 = elements[ancestor.Split('.')[0]] as Hashtable;
                         }
                     }
                     fieldlist["ancestor"] = ancestor;
