@@ -609,7 +609,8 @@ namespace RentaZo.Localization
                 if (h.ContainsKey(arr[0]))
                 {
                     Hashtable c = h[arr[0]] as Hashtable;
-                    if (c != null && c.ContainsKey(arr[1]))
+                    // An untranslated (empty) target keeps the text the resource has.
+                    if (c != null && c.ContainsKey(arr[1]) && !string.IsNullOrEmpty(s.Text))
                     {
                         c[arr[1]] = s.Text;
                     }
