@@ -109,7 +109,16 @@ namespace RentaZo.Localization
             // and reloads it with the same loader.
             if (!Enabled)
             {
-                designSurface.Dispose();
+                // Under Mono a surface made by a DesignSurfaceManager disposes itself a second time
+                // from its own service container, and the manager's Disposed handler then throws
+                // NullReferenceException; the surface is disposed by then.
+                try
+                {
+                    designSurface.Dispose();
+                }
+                catch (NullReferenceException)
+                {
+                }
             }
             else
             {

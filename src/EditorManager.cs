@@ -144,8 +144,8 @@ namespace RentaZo.Localization
 		/// </summary>
         private void ss_SelectionChanged(object sender, EventArgs e)
         {
-			// Swallows exactly one selection event, the one raised by selectObjectOnSurface, so a
-			// cursor move does not bounce the row back.
+			// Swallows exactly one selection event, the one raised by selectObjectOnSurface or
+			// updateObject, so a cursor move does not bounce the row back.
 			if (rowIndexChanged)
 			{
 				rowIndexChanged = false;
@@ -328,7 +328,10 @@ namespace RentaZo.Localization
                         // Reselecting only when the selection differs avoids raising redundant
                         // SelectionChanged events.
                         if (slectionService.PrimarySelection != comp)
-                        slectionService.SetSelectedComponents(cc);
+                        {
+                            this.rowIndexChanged = true;
+                            slectionService.SetSelectedComponents(cc);
+                        }
                     }
                 }
             }
