@@ -42,6 +42,7 @@ namespace RentaZo.Controls
 			translationgrid.Dock = DockStyle.Fill;
 			translationPreviewControl.Dock = DockStyle.Fill;
 			splitTrgridAndFiltersorting.Dock = DockStyle.Fill;
+			splitTrgridAndFiltersorting.Orientation = Orientation.Horizontal;
 			splitTrgridAndFiltersorting.Panel1.Controls.Add(translationgrid);
 			splitTrgridAndFiltersorting.Panel2.Controls.Add(translationPreviewControl);
 			Controls.Add(splitTrgridAndFiltersorting);

@@ -20,7 +20,7 @@ namespace Crownwood.DotNetMagic.Docking
 			CaptionBar = true;
 			CloseButton = true;
 			AutoHideSize = new Size(150, 150);
-			DisplaySize = new Size(150, 150);
+			DisplaySize = new Size(400, 300);
 		}
 
 		public Control Control { get; private set; }
