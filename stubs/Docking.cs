@@ -92,15 +92,12 @@ namespace Crownwood.DotNetMagic.Docking
 			Controls.Add(tabs);
 		}
 
-		public List<Content> Contents = new List<Content>();
-
 		internal void Add(Content content)
 		{
 			TabPage page = new TabPage(content.Title);
 			content.Control.Dock = DockStyle.Fill;
 			page.Controls.Add(content.Control);
 			tabs.TabPages.Add(page);
-			Contents.Add(content);
 		}
 	}
 
