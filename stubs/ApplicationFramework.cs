@@ -98,7 +98,6 @@ namespace RentaZo.ApplicationFramework
 
 	public abstract class DockLayout
 	{
-		private List<Content> contents = new List<Content>();
 		private bool contentsCreated;
 
 		public DockLayout(string name, string text, DockingManager dockingManager, DocumentControl container)
@@ -114,9 +113,9 @@ namespace RentaZo.ApplicationFramework
 		protected DockingManager DockingManager { get; private set; }
 		protected DocumentControl Container { get; private set; }
 
+		/// <summary>The host lists a layout's contents in its menus; nothing here reads them.</summary>
 		protected void AddContent(Content content)
 		{
-			contents.Add(content);
 		}
 
 		protected abstract void createContents();

@@ -24,6 +24,15 @@ static class Behind
 		return File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name));
 	}
 
+	/// <summary>The keys and values of a .resx text.</summary>
+	public static Hashtable Entries(string resx)
+	{
+		Hashtable entries = new Hashtable();
+		foreach (DictionaryEntry entry in new System.Resources.ResXResourceReader(new StringReader(resx)))
+			entries[entry.Key] = entry.Value;
+		return entries;
+	}
+
 	static T Uninitialised<T>(Type baseType)
 	{
 		object o = FormatterServices.GetUninitializedObject(typeof(T));

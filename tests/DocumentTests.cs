@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Resources;
 using RentaZo.Common;
 using RentaZo.DocConverters.RESX;
 using RentaZo.Localization;
@@ -13,14 +12,6 @@ using Xunit;
 public class DocumentTests
 {
 	static string Context(Segment s) { return s.Context + "=" + s.Text; }
-
-	static Hashtable Entries(string resx)
-	{
-		Hashtable entries = new Hashtable();
-		foreach (DictionaryEntry entry in new ResXResourceReader(new StringReader(resx)))
-			entries[entry.Key] = entry.Value;
-		return entries;
-	}
 
 	[Fact]
 	public void ImportMakesASegmentPerEditableStringWithAnEmptyTargetAndAStatus()
@@ -71,11 +62,11 @@ public class DocumentTests
 			LocalizationDocument ld = Translated(file);
 			ResXFilterConfiguration config = (ResXFilterConfiguration)ld.FilterConfigUsedDuringImport;
 
-			Hashtable full = Entries(config.FullResxContent);
+			Hashtable full = Behind.Entries(config.FullResxContent);
 			Assert.Equal("Rendben", full["button1.Text"]);
 			Assert.Equal("Accepts the form", full["button1.ToolTip"]);
 			Assert.Equal("$this", full[">>button1.Parent"]);
-			Assert.Equal(new[] { "button1.Text" }, Entries(config.DiffResxContent).Keys.Cast<string>());
+			Assert.Equal(new[] { "button1.Text" }, Behind.Entries(config.DiffResxContent).Keys.Cast<string>());
 			Assert.True(new FileInfo(file).Length > 0);
 		});
 	}
@@ -118,7 +109,7 @@ public class DocumentTests
 
 			Behind.Attach(Behind.Control(), opened);
 			opened.OnSaveDocument(file);
-			Assert.Contains("button1.Text", Entries(((ResXFilterConfiguration)opened.FilterConfigUsedDuringImport).DiffResxContent).Keys.Cast<string>());
+			Assert.Contains("button1.Text", Behind.Entries(((ResXFilterConfiguration)opened.FilterConfigUsedDuringImport).DiffResxContent).Keys.Cast<string>());
 		});
 	}
 }

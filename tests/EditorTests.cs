@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Resources;
 using System.Windows.Forms;
 using RentaZo.Common;
 using RentaZo.DocConverters.RESX;
@@ -117,9 +116,7 @@ public class EditorTests
 
 			Assert.Equal("Mégse", ld.Target[Row("button1.Text")].Text);
 			ld.OnSaveDocument(Path.GetTempFileName());
-			Hashtable difference = new Hashtable();
-			foreach (DictionaryEntry entry in new ResXResourceReader(new StringReader(((ResXFilterConfiguration)ld.FilterConfigUsedDuringImport).DiffResxContent)))
-				difference[entry.Key] = entry.Value;
+			Hashtable difference = Behind.Entries(((ResXFilterConfiguration)ld.FilterConfigUsedDuringImport).DiffResxContent);
 			Assert.Equal(new Size(90, 23), difference["button1.Size"]);
 			Assert.Equal("Mégse", difference["button1.Text"]);
 		});
