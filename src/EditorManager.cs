@@ -163,10 +163,10 @@ namespace RentaZo.Localization
 				for (int i = 0; position == null && i < this.localizationDocument.Target.Count; i++)
                 {
 					Segment s = this.localizationDocument.Target[i];
-                    // A segment matches when its context starts with the control name, so
+                    // A segment matches when its context starts with the control's data name, so
                     // "button1.Text" matches button1. A name that is a prefix of another, such as
                     // "button1" and "button10", can also match; the loop stops at the first match.
-                    if (s.Context != null && s.Context.IndexOf(con.Name) == 0)
+                    if (s.Context != null && s.Context.IndexOf(dataName(con)) == 0)
                     {
 						position = new DocumentEditPosition();
 						position.row = i;
@@ -193,14 +193,15 @@ namespace RentaZo.Localization
             MemberDescriptor ms = e.Member;
 			if (ms == null || con == null || this.localizationDocument == null)
 				return;
+			string name = dataName(con);
 			string cp = "";
-			cp = con.Name + "." + ms.Name;
+			cp = name + "." + ms.Name;
             // Designer edits arrive as Width, Height, Left or Top, but resx stores Size and
             // Location. For example, a Width edit on button1 is recorded as "button1.Size".
             if (ms.Name == "Width" || ms.Name == "Height")
-                cp = con.Name + ".Size";
+                cp = name + ".Size";
             if (ms.Name == "Left" || ms.Name == "Top")
-                cp = con.Name + ".Location";
+                cp = name + ".Location";
 
             if (!difference.Contains(cp))
                 difference.Add(cp);
@@ -222,7 +223,16 @@ namespace RentaZo.Localization
 					this.localizationDocument.setPosition(position);
 				}
 			}
-			this.setLanguageData("default", con.Name, ms.Name, e.NewValue);
+			this.setLanguageData("default", name, ms.Name, e.NewValue);
+		}
+
+		/// <summary>
+		/// The name the resources give a designed component: "$this" for the surface's root, which
+		/// writeResxFile also takes as Components[0], else the component's own name.
+		/// </summary>
+		internal static string dataName(IComponent component)
+		{
+			return component.Site.Container.Components[0] == component ? "$this" : component.Site.Name;
 		}
 
         /// <summary>
@@ -308,7 +318,7 @@ namespace RentaZo.Localization
                 //frissitjuk
                 ISelectionService slectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
                 
-                Component comp = ds.ComponentContainer.Components[v[0]] as Component;
+                Component comp = (v[0] == "$this" ? ds.ComponentContainer.Components[0] : ds.ComponentContainer.Components[v[0]]) as Component;
                 if (comp != null)
                 {
                     try
@@ -366,7 +376,7 @@ namespace RentaZo.Localization
             {
                 DesignSurface ds = this.getEditor(control).DesignSurface;
                 ISelectionService slectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
-                Component comp = ds.ComponentContainer.Components[objname] as Component;
+                Component comp = (objname == "$this" ? ds.ComponentContainer.Components[0] : ds.ComponentContainer.Components[objname]) as Component;
                 if (comp != null &&  slectionService != null)
                 {
                     Component[] comps = { comp };

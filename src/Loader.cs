@@ -133,6 +133,8 @@ namespace RentaZo.Localization
 				foreach (object aObj in elements.Keys)
 				{
 					sName = aObj as string;
+					// An entry whose component cannot be created sets no properties.
+					ctrl = null;
 					try
 					{
 						// Don't create the root element, it is already created.

@@ -59,7 +59,7 @@ namespace RentaZo.Localization
 				return;
 			this.propertyGrid1.SelectedObject = this.listedComponents[this.comboBox1.SelectedIndex];
 			if (this.localizationControl != null)
-				this.localizationControl.selectObjectOnSurface(this.comboBox1.SelectedItem.ToString());
+				this.localizationControl.selectObjectOnSurface(EditorManager.dataName((IComponent)this.propertyGrid1.SelectedObject));
 		}
 
 		protected override void Dispose(bool disposing)

@@ -123,6 +123,39 @@ public class EditorTests
 	}
 
 	[Fact]
+	public void TheRootFormAndItsThisRowsStandForEachOther()
+	{
+		Sta.Run(() =>
+		{
+			Open();
+			Control form = (Control)components[0];
+
+			grid.Rows[Row("$this.Text")].Cells[1].Value = "Minta";
+			Assert.Equal("Minta", form.Text);
+
+			grid.CurrentCell = grid.Rows[Row("button1.Text")].Cells[1];
+			selection.SetSelectedComponents(new[] { form });
+			Assert.Equal(ld.Target.FindIndex(t => t.Context.StartsWith("$this.")), ld.Position.row);
+
+			TypeDescriptor.GetProperties(form)["Text"].SetValue(form, "Űrlap");
+			Assert.Equal("Űrlap", ld.Target[Row("$this.Text")].Text);
+
+			selection.SetSelectedComponents(new[] { components["button1"] });
+			Find<ComboBox>(lc.propertiesControl).SelectedItem = form.Name;
+			Assert.Same(form, selection.PrimarySelection);
+
+			ld.OnSaveDocument(Path.GetTempFileName());
+			ResXFilterConfiguration saved = (ResXFilterConfiguration)ld.FilterConfigUsedDuringImport;
+			foreach (Hashtable resx in new[] { Behind.Entries(saved.FullResxContent), Behind.Entries(saved.DiffResxContent) })
+			{
+				Assert.Equal("Űrlap", resx["$this.Text"]);
+				Assert.DoesNotContain(resx.Keys.Cast<string>(), key => key.Contains(form.Name + "."));
+				Assert.Single(resx.Values.OfType<string>(), "Űrlap");
+			}
+		});
+	}
+
+	[Fact]
 	public void PickingADesignedControlShowsItsSurfaceAndListsItsComponents()
 	{
 		Sta.Run(() =>
