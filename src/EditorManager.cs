@@ -163,10 +163,10 @@ namespace RentaZo.Localization
 				for (int i = 0; position == null && i < this.localizationDocument.Target.Count; i++)
                 {
 					Segment s = this.localizationDocument.Target[i];
-                    // A segment matches when its context starts with the control's data name, so
-                    // "button1.Text" matches button1. A name that is a prefix of another, such as
-                    // "button1" and "button10", can also match; the loop stops at the first match.
-                    if (s.Context != null && s.Context.IndexOf(dataName(con)) == 0)
+                    // A segment matches when its context starts with the control's data name and a
+                    // dot, so "button1.Text" matches button1 and "button10.Text" does not; the loop
+                    // stops at the first match.
+                    if (s.Context != null && s.Context.IndexOf(dataName(con) + ".") == 0)
                     {
 						position = new DocumentEditPosition();
 						position.row = i;
@@ -218,7 +218,7 @@ namespace RentaZo.Localization
 					position.charPos = 0;
 					position.where = DocumentEditWhere.INTARGET;
 					string text = "";
-					text = e.NewValue.ToString();
+					text = Convert.ToString(e.NewValue);
 					s.Text = text;
 					this.localizationDocument.setPosition(position);
 				}
@@ -278,9 +278,10 @@ namespace RentaZo.Localization
 			char[] splitter = { '.' };
             string control = null;
 			// The name is split at the first dot only. For "panel1.label1.Text" this gives
-			// "panel1" and "label1.Text". A name without a dot leaves v with one element, so v[1]
-			// would throw.
+			// "panel1" and "label1.Text". A name without a dot names no property: nothing is updated.
 			v = objname.Split(splitter, 2);
+			if (v.Length < 2)
+				return null;
 
             //mivel Ez editor tortenik mentesnel a default nyelvu es designeres kozotti 
             //tarolt ertek nem valtozik ezert mindenkepp le kell kerdezni.

@@ -58,9 +58,8 @@ namespace RentaZo.Localization
 				ArrayList ar = new ArrayList();
 				foreach (string s in props.Keys)
 				{
-					// Strips the ">>" prefix so callers see plain property names. A key shorter
-					// than two characters makes Substring throw.
-					if (s.Substring(0,2) == ">>")
+					// Strips the ">>" prefix so callers see plain property names.
+					if (s.StartsWith(">>"))
 						ar.Add(s.Substring(2));
 					else
 						ar.Add(s);

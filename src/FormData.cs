@@ -75,7 +75,7 @@ namespace RentaZo.Localization
 
                 foreach (string key in h.Keys)
                 {
-                    if (key.Substring(0,2) == ">>")
+                    if (key.StartsWith(">>"))
                         l.Add(key.Substring(2));
                     else
                         l.Add(key);

@@ -105,6 +105,8 @@ namespace RentaZo.Localization
                 {
 					// Create the control
 					s = key as string;
+					// An entry whose component cannot be created sets no properties.
+					val = null;
 					try 
 					{
 						if(s.Equals("$this"))
@@ -193,8 +195,8 @@ namespace RentaZo.Localization
 					Object parent = null;
 					// A dotted parent is walked through properties. For example,
 					// "tabControl1.TabPages" starts from tabControl1 and reads its TabPages
-					// property. An index of 0 or less (no dot, or a leading dot) is looked up
-					// directly instead.
+					// property; an unknown component or property gives no parent. An index of 0
+					// or less (no dot, or a leading dot) is looked up directly instead.
 					if (parentname.IndexOf('.') > 0) 
 					{
 						// GroupBox.TabControl parent hierarchy rendered						
@@ -207,8 +209,8 @@ namespace RentaZo.Localization
 						while(en.MoveNext()) 
 						{
 							string st = en.Current as string;
-							PropertyInfo p = parent.GetType().GetProperty(st);
-							parent = p.GetValue(parent,null);
+							PropertyInfo p = parent == null ? null : parent.GetType().GetProperty(st);
+							parent = p == null ? null : p.GetValue(parent,null);
 						}
 					} 
 					else 

@@ -229,8 +229,9 @@ namespace RentaZo.Localization
 
 					object parentctrl = null;
 					// A dotted name is walked as a property path: "splitContainer1.Panel1" takes
-					// the splitContainer1 component, then its Panel1 property. A name with a
-					// leading dot fails the > 0 test and is looked up as a plain name.
+					// the splitContainer1 component, then its Panel1 property; an unknown component
+					// or property gives no parent. A name with a leading dot fails the > 0 test and
+					// is looked up as a plain name.
 					if (parentname.IndexOf('.') > 0)
 					{
 						char[] delimiter = new char[] { '.' };
@@ -244,8 +245,8 @@ namespace RentaZo.Localization
 						while (myEnumerator.MoveNext())
 						{
 							string nextelem = myEnumerator.Current as string;
-							PropertyInfo lProperty = parentctrl.GetType().GetProperty(nextelem);
-							parentctrl = lProperty.GetValue(parentctrl,null);
+							PropertyInfo lProperty = parentctrl == null ? null : parentctrl.GetType().GetProperty(nextelem);
+							parentctrl = lProperty == null ? null : lProperty.GetValue(parentctrl,null);
 						}
 					}
 					else

@@ -105,11 +105,11 @@ namespace RentaZo.Localization
 			if (!rfc.importAll && rfc.editableFields.Count > 0) 
 			{
 				foreach (string x in rfc.editableFields)
-					columnRegExp = columnRegExp + x + "|";
-				// The editable field names are joined into an alternation. For example, Text and
-				// ToolTip give "(Text|ToolTip)". The pattern is not anchored and the names are not
-				// escaped, so "Text" also matches "TextAlign".
-				columnRegExp = "(" + columnRegExp.Substring(0,columnRegExp.Length-1) + ")";
+					columnRegExp = columnRegExp + Regex.Escape(x) + "|";
+				// The editable field names are joined into an alternation of whole names. For
+				// example, Text and ToolTip give "^(Text|ToolTip)$", so "Text" does not match
+				// "TextAlign".
+				columnRegExp = "^(" + columnRegExp.Substring(0,columnRegExp.Length-1) + ")$";
 			} 
 			else 
 			{
@@ -155,13 +155,18 @@ namespace RentaZo.Localization
 		{			
 			ResXFilterConfiguration rfc = (FilterConfigUsedDuringImport as ResXFilterConfiguration);
 			// Designer surfaces exist only on STA threads. Elsewhere the stored resx content is
-			// saved unchanged. The editor manager is disposed after writing.
+			// saved unchanged. Each save builds its surface from the current default data and
+			// releases it after writing; editing goes on, so the editor manager is kept.
 			if (Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
 			{
-				DesignSurface ourDesignSurface = em.getEditor("default").DesignSurface;
+				Loader ourLoader = new Loader(new FormData(em.getLanguageData("default")));
+				ourLoader.componentChanged += delegate { };
+				ourLoader.selectionChanged += delegate { };
+				DesignSurface ourDesignSurface = new DesignSurface();
+				ourDesignSurface.BeginLoad(ourLoader);
 				rfc.FullResxContent = em.writeResxUpdated(this.Target,ourDesignSurface);
 				rfc.DiffResxContent = em.writeResxDifference(this.Target,ourDesignSurface);
-				em.Dispose();
+				ourDesignSurface.Dispose();
 			}
 			return base.OnSaveDocument(filePath);
 		}
@@ -171,7 +176,8 @@ namespace RentaZo.Localization
 			base.OnOpenDocument(filePath);
 			
             // A fresh manager is created so that surfaces from any previously opened document are
-            // not reused.
+            // not reused; the one it replaces is disposed with its surfaces.
+            em.Dispose();
             em = new EditorManager(this);
             ResXFilterConfiguration recovered = (FilterConfigUsedDuringImport as ResXFilterConfiguration);
             

@@ -2,8 +2,8 @@
  * Links a translation document to the form designer. On import it loads the full resx into an
  * EditorManager and turns each matching string property of the default resources into a source
  * segment, paired with an empty target and a status. While editing, the current segment's text is
- * pushed onto the design surface. Opening replays every row onto the surface. Saving stores a full
- * and a difference resx in the filter configuration and then disposes the manager, and both
+ * pushed onto the design surface. Opening disposes the manager it replaces and replays every row
+ * onto the surface. Saving stores a full and a difference resx in the filter configuration; both
  * surface steps run only on an STA thread.
  */
 using System;
@@ -26,8 +26,8 @@ namespace RentaZo.Localization
     public class LocalizationDocument : TranslationDocument
     {
         /// <summary>
-        /// Holds resources and design surfaces; it is created here, replaced on every open and
-        /// disposed after an STA save.
+        /// Holds resources and design surfaces; it is created here, and disposed and replaced on
+        /// every open.
         /// </summary>
         EditorManager em;
         /// <summary>
@@ -137,15 +137,15 @@ namespace RentaZo.Localization
 			// Collect default resources to get all the names
 			Hashtable resources = em.getLanguageData("default");
 
-			// Example: editable fields Text and ToolTip give "(Text|ToolTip)", while importAll or
-			// an empty list gives ".*". The pattern is not anchored and ignores case, so "(Text)"
-			// also matches "TextAlign".
+			// Example: editable fields Text and ToolTip give "^(Text|ToolTip)$", while importAll or
+			// an empty list gives ".*". The pattern ignores case and matches whole names only, so
+			// "Text" does not match "TextAlign".
 			columnRegExp = "";
 			if (!config.importAll && (config.editableFields.Count > 0))
 			{
 				foreach (string s in config.editableFields)
-					columnRegExp += s + "|";
-				columnRegExp = "(" + columnRegExp.Substring(0, columnRegExp.Length - 1) + ")";
+					columnRegExp += Regex.Escape(s) + "|";
+				columnRegExp = "^(" + columnRegExp.Substring(0, columnRegExp.Length - 1) + ")$";
 			}
 			else
 				columnRegExp = ".*";
@@ -246,16 +246,22 @@ namespace RentaZo.Localization
 			ResXFilterConfiguration config = FilterConfigUsedDuringImport as ResXFilterConfiguration;
 
 			// The designer surface is only touched on an STA thread; elsewhere the stored resx
-			// content stays as last set and em is not disposed.
+			// content stays as last set.
 			if (Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
 			{
-				DesignSurface surface = em.getEditor("default").DesignSurface;
+				// Each save builds its surface from the current default data. Editing goes on after
+				// a save, so em and the surfaces shown stay.
+				Loader loader = new Loader(new FormData(em.getLanguageData("default")));
+				loader.componentChanged += delegate { };
+				loader.selectionChanged += delegate { };
+				DesignSurface surface = new DesignSurface();
+				surface.BeginLoad(loader);
 
 				config.FullResxContent = em.writeResxUpdated(data._target, surface);
 				config.DiffResxContent = em.writeResxDifference(data._target, surface);
 
-				// Delete references to the editor to avoid memory leak (the formControl is finalized now)
-				em.Dispose();
+				// Release the surface built for this save
+				surface.Dispose();
 			}
 
 			return base.OnSaveDocument(filePath);
@@ -266,10 +272,11 @@ namespace RentaZo.Localization
 		/// </summary>
 		public override void OnOpenDocument(object openParam)
 		{
-            // A fresh EditorManager replaces the one from the constructor or the one disposed by
-            // the last save.
+            // A fresh EditorManager replaces the one from the constructor or the last open, which
+            // is disposed with its surfaces.
             base.OnOpenDocument(openParam);
 
+            em.Dispose();
             em = new EditorManager(this);
 
 			// load resources

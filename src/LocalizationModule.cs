@@ -129,17 +129,17 @@ namespace RentaZo.Localization
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
         {
-            // The border is sized from the clip rectangle, not the client area, so a partial
-            // repaint draws it around the invalidated region only.
-            pe.Graphics.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black ),0,0,pe.ClipRectangle.Width-1,pe.ClipRectangle.Height-1);
+            // The border is sized from the client area, so a partial repaint redraws the part of
+            // it that lies in the invalidated region.
+            pe.Graphics.DrawRectangle(System.Drawing.Pens.Black,0,0,this.ClientRectangle.Width-1,this.ClientRectangle.Height-1);
 
-            System.Drawing.Pen grey = new System.Drawing.Pen(System.Drawing.Color.Gray);
+            System.Drawing.Pen grey = System.Drawing.Pens.Gray;
 
             int imax;
-            // The larger side is used so the diagonal hatching reaches every corner of the clip
+            // The larger side is used so the diagonal hatching reaches every corner of the client
             // area.
-            if(pe.ClipRectangle.Width > pe.ClipRectangle.Height) imax = pe.ClipRectangle.Width;
-            else imax = pe.ClipRectangle.Height;
+            if(this.ClientRectangle.Width > this.ClientRectangle.Height) imax = this.ClientRectangle.Width;
+            else imax = this.ClientRectangle.Height;
             // Lines start every 10 pixels up to twice the longer side; for a 148 by 100 area, i
             // runs 0, 10 ... 290.
             for(int i =0;i<imax*2;i += 10)

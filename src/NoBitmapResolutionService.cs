@@ -2,8 +2,7 @@
  * Resolves type names for a design surface through Type.GetType, treating names that start with
  * "System.Drawing.Bitmap" specially in the two-argument lookup. The public overload maps them to
  * object, while the explicit interface version returns null, so the result depends on whether the
- * caller holds the class or the interface. The GetAssembly overloads look up a type from the
- * assembly's full name and return the assembly of that type.
+ * caller holds the class or the interface. The GetAssembly overloads load the named assembly.
  */
 using System;
 using System.ComponentModel.Design;
@@ -19,12 +18,12 @@ namespace RentaZo.Localization
 		// при попытке его загрузить произойдет ошибка
 		public Assembly GetAssembly(AssemblyName name, bool throwOnError)
 		{
-			return Assembly.GetAssembly(GetType(name.FullName, throwOnError));
+			return Assembly.Load(name);
 		}
 
 		public Assembly GetAssembly(AssemblyName name)
 		{
-			return Assembly.GetAssembly(GetType(name.FullName));
+			return Assembly.Load(name);
 		}
 
 		public string GetPathOfAssembly(AssemblyName name)

@@ -18,12 +18,12 @@ namespace RentaZo.Localization
     {
         public Assembly GetAssembly(AssemblyName name, bool throwOnError)
         {
-            return Assembly.GetAssembly(GetType(name.FullName, throwOnError));
+            return Assembly.Load(name);
         }
 
         public Assembly GetAssembly(AssemblyName name)
         {
-            return Assembly.GetAssembly(GetType(name.FullName));
+            return Assembly.Load(name);
         }
 
         public string GetPathOfAssembly(AssemblyName name)
@@ -334,7 +334,7 @@ namespace RentaZo.Localization
             string b = resxContent.ReadToEnd();
             b = removeReferences(b);
 
-            ResXResourceReader a = new ResXResourceReader(new StringReader(b));
+            ResXResourceReader a = new ResXResourceReader(new StringReader(b), nbrs);
             Hashtable h = new Hashtable();
             Hashtable.Synchronized(h);
             Hashtable o = null;
@@ -552,11 +552,11 @@ namespace RentaZo.Localization
                         if (pi != null)
                         {
                             Object value = pi.GetValue(comp, null);
-                            if (value.GetType() == ds.ComponentContainer.Components[0].GetType())
+                            if (value != null && value.GetType() == ds.ComponentContainer.Components[0].GetType())
                             {
                                 value = "$this";
                             }
-                            if (value.GetType() == typeof(PlaceHolderControl))
+                            if (value != null && value.GetType() == typeof(PlaceHolderControl))
                             {
                                 PropertyInfo pi2 = comp.GetType().GetProperty("Name");
                                 value = pi2.GetValue(comp, null);
@@ -647,7 +647,7 @@ namespace RentaZo.Localization
 
                     ss = first + "." + second;
                 }
-                else ss = entry.Key.ToString();
+                else ss = "RentaZoTempObject." + entry.Key.ToString();
                 if (!ret.Contains(ss)) ret.Add(ss);
             }
             return ret;

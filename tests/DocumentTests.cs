@@ -68,6 +68,13 @@ public class DocumentTests
 			Assert.Equal("$this", full[">>button1.Parent"]);
 			Assert.Equal(new[] { "button1.Text" }, Behind.Entries(config.DiffResxContent).Keys.Cast<string>());
 			Assert.True(new FileInfo(file).Length > 0);
+
+			// Editing goes on after a save, and the next save keeps it.
+			Segment left = ld.Target.Single(t => t.Context == "label2.Text");
+			left.Text = "Bal oldal";
+			ld.updateObject(left.Context, left.Text);
+			ld.OnSaveDocument(file);
+			Assert.Equal("Bal oldal", Behind.Entries(config.FullResxContent)["label2.Text"]);
 		});
 	}
 

@@ -63,6 +63,8 @@ public class EditorTests
 			Assert.Equal("Rendben", ld.Target[Row("button1.Text")].Text);
 			Assert.Equal("Rendben", ((Control)components["button1"]).Text);
 			Assert.Equal("Main control", designed.SelectedItem);
+			// A key without a dot names no property to update.
+			ld.updateObject("button1", "Szia");
 		});
 	}
 

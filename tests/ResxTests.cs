@@ -31,7 +31,10 @@ public class ResxTests
 		Sta.Run(() =>
 		{
 			EditorManager em = new EditorManager();
-			em.loadResource(new StringReader(Behind.Data("Form1.resx")), false);
+			// label3's parent names a property that splitContainer1 does not have.
+			em.loadResource(new StringReader(Behind.Data("Form1.resx").Replace("</root>",
+				"<data name=\">>label3.Type\"><value>System.Windows.Forms.Label, System.Windows.Forms</value></data>\n" +
+				"<data name=\">>label3.Parent\"><value>splitContainer1.Panel3</value></data></root>")), false);
 			ComponentCollection c = em.getEditor("$this").DesignSurface.ComponentContainer.Components;
 
 			Form root = Assert.IsType<Form>(c["Form1"]);
@@ -42,6 +45,7 @@ public class ResxTests
 			Assert.Same(((SplitContainer)c["splitContainer1"]).Panel1, ((Control)c["label2"]).Parent);
 			Assert.IsType<PlaceHolderControl>(c["widget1"]);
 			Assert.IsType<PlaceHolderControl>(c["base1"]);
+			Assert.Null(((Control)c["label3"]).Parent);
 
 			ComponentCollection orphans = em.getEditor("Orphans").DesignSurface.ComponentContainer.Components;
 			Assert.IsType<PlaceHolderUserControl>(orphans[0]);
@@ -56,9 +60,12 @@ public class ResxTests
 		{
 			string resx = Behind.Data("Form1.resx").Replace("</root>",
 				"<data name=\"logo\" type=\"System.Resources.ResXFileRef, System.Windows.Forms\"><value>logo.png;System.Drawing.Bitmap, System.Drawing</value></data>\n" +
-				"<data name=\"nothing\" type=\"System.Resources.ResXNullRef, System.Windows.Forms\"><value /></data></root>");
+				"<data name=\"nothing\" type=\"System.Resources.ResXNullRef, System.Windows.Forms\"><value /></data>\n" +
+				"<data name=\"button1.AccessibleName\"><value>Accept</value></data></root>");
 			EditorManager em = new EditorManager();
 			em.loadResource(new StringReader(resx), false);
+			// Cleared in the inspector: the live value is now null.
+			((Control)em.getEditor("$this").DesignSurface.ComponentContainer.Components["button1"]).AccessibleName = null;
 
 			string written = em.writeResxUpdated(new SegmentCollection(), em.getEditor("$this").DesignSurface);
 
@@ -71,6 +78,8 @@ public class ResxTests
 			Assert.True(nodes.ContainsKey("nothing"));
 			Assert.Equal("panel1", ((ResXDataNode)nodes[">>label1.Parent"]).GetValue((ITypeResolutionService)null));
 			Assert.Equal("Hello", ((ResXDataNode)nodes["Greeting"]).GetValue((ITypeResolutionService)null));
+			Assert.True(nodes.ContainsKey("button1.AccessibleName"));
+			Assert.Same(typeof(Form).Assembly, ((ITypeResolutionService)new NoBitmapResolutionService()).GetAssembly(typeof(Form).Assembly.GetName()));
 		});
 	}
 }
