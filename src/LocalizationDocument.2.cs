@@ -176,7 +176,7 @@ namespace RentaZo.Localization
 			base.OnOpenDocument(filePath);
 			
             // A fresh manager is created so that surfaces from any previously opened document are
-            // not reused; the one it replaces is disposed with its surfaces.
+            // not reused; the one it replaces is disposed.
             em.Dispose();
             em = new EditorManager(this);
             ResXFilterConfiguration recovered = (FilterConfigUsedDuringImport as ResXFilterConfiguration);

@@ -273,7 +273,7 @@ namespace RentaZo.Localization
 		public override void OnOpenDocument(object openParam)
 		{
             // A fresh EditorManager replaces the one from the constructor or the last open, which
-            // is disposed with its surfaces.
+            // is disposed.
             base.OnOpenDocument(openParam);
 
             em.Dispose();
