@@ -151,12 +151,12 @@ namespace RentaZo.Localization
 				rowIndexChanged = false;
 				return;
 			}
-            ISelectionService slectionService = (ISelectionService)sender;
-            if (this.localizationDocument != null && this.localizationDocument.Target.Count != 0 && slectionService != null)
+            ISelectionService selectionService = (ISelectionService)sender;
+            if (this.localizationDocument != null && this.localizationDocument.Target.Count != 0 && selectionService != null)
             {
-                this.localizationDocument.setPropertyControlObject(slectionService.PrimarySelection);
+                this.localizationDocument.setPropertyControlObject(selectionService.PrimarySelection);
 
-				Control con = slectionService.PrimarySelection as Control;
+				Control con = selectionService.PrimarySelection as Control;
                 if (con == null) return;
 				DocumentEditPosition position = null;
 
@@ -274,27 +274,27 @@ namespace RentaZo.Localization
             // The default language table is read before every update. Any change from the stored
             // value adds the key to the difference list once, and the new value is then stored.
             Hashtable hash = this.getLanguageData("default"); 
-			string[] v = new string[2];
+			string[] parts = new string[2];
 			char[] splitter = { '.' };
             string control = null;
 			// The name is split at the first dot only. For "panel1.label1.Text" this gives
 			// "panel1" and "label1.Text". A name without a dot names no property: nothing is updated.
-			v = objname.Split(splitter, 2);
-			if (v.Length < 2)
+			parts = objname.Split(splitter, 2);
+			if (parts.Length < 2)
 				return null;
 
             //mivel Ez editor tortenik mentesnel a default nyelvu es designeres kozotti 
             //tarolt ertek nem valtozik ezert mindenkepp le kell kerdezni.
             //u.i. a korabban tarolt ertekek mindenikepp changeltek.
-            if (hash.ContainsKey(v[0]))
+            if (hash.ContainsKey(parts[0]))
             {
-                Hashtable h = hash[v[0]] as Hashtable;
-                if (h != null && h.ContainsKey(v[1]))
+                Hashtable h = hash[parts[0]] as Hashtable;
+                if (h != null && h.ContainsKey(parts[1]))
                 {
-                    string lastvalue = h[v[1]].ToString();
+                    string lastvalue = h[parts[1]].ToString();
                     if (lastvalue != newvalue && !difference.Contains(objname))
                         difference.Add(objname);
-                    h[v[1]] = newvalue;
+                    h[parts[1]] = newvalue;
                 }
             }
 
@@ -303,10 +303,10 @@ namespace RentaZo.Localization
             foreach (string l in this.controls)
             {
                 FormData fd = this.reader.getControlData(l);
-                if (fd.containsObject(v[0]))
+                if (fd.containsObject(parts[0]))
                 {
                     control = l;
-                    fd.setProperty(v[0], v[1], newvalue);
+                    fd.setProperty(parts[0], parts[1], newvalue);
                 }
             }
 
@@ -317,31 +317,31 @@ namespace RentaZo.Localization
 
                 //a designeren a kijelolest is bebiztonsagbol
                 //frissitjuk
-                ISelectionService slectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
+                ISelectionService selectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
                 
-                Component comp = (v[0] == "$this" ? ds.ComponentContainer.Components[0] : ds.ComponentContainer.Components[v[0]]) as Component;
+                Component comp = (parts[0] == "$this" ? ds.ComponentContainer.Components[0] : ds.ComponentContainer.Components[parts[0]]) as Component;
                 if (comp != null)
                 {
                     try
                     {
                         //naive - masnak nem lesz jo
-                        PropertyInfo pi = comp.GetType().GetProperty(v[1]);
+                        PropertyInfo pi = comp.GetType().GetProperty(parts[1]);
                         // Reflection sets the string value directly. Properties that are not
                         // strings or have no setter fail, and the empty catch ignores the failure.
                         pi.SetValue(comp, newvalue, null);
                     }
                     catch { }
 
-                    if (slectionService != null) 
+                    if (selectionService != null) 
                     {
                         Component[] comps = { comp };
                         ComponentCollection cc = new ComponentCollection(comps);
                         // Reselecting only when the selection differs avoids raising redundant
                         // SelectionChanged events.
-                        if (slectionService.PrimarySelection != comp)
+                        if (selectionService.PrimarySelection != comp)
                         {
                             this.rowIndexChanged = true;
-                            slectionService.SetSelectedComponents(cc);
+                            selectionService.SetSelectedComponents(cc);
                         }
                     }
                 }
@@ -356,14 +356,14 @@ namespace RentaZo.Localization
 		public void selectObjectOnSurface(string objname) 
 		{
             Hashtable hash = this.getLanguageData("default");
-            string[] v = new string[2];
+            string[] parts = new string[2];
             char[] splitter = { '.' };
 			string control = null;
 			if (objname.Contains(".")) 
 			{
-				v = objname.Split(splitter, 2);
+				parts = objname.Split(splitter, 2);
 				// Only the object part before the first dot is used for the lookup.
-				objname = v[0];
+				objname = parts[0];
 			}
             //megvarziljuk amely control-ban szerepel
 
@@ -376,18 +376,18 @@ namespace RentaZo.Localization
             if (control != null)
             {
                 DesignSurface ds = this.getEditor(control).DesignSurface;
-                ISelectionService slectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
+                ISelectionService selectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
                 Component comp = (objname == "$this" ? ds.ComponentContainer.Components[0] : ds.ComponentContainer.Components[objname]) as Component;
-                if (comp != null &&  slectionService != null)
+                if (comp != null &&  selectionService != null)
                 {
                     Component[] comps = { comp };
                     ComponentCollection cc = new ComponentCollection(comps);
-					if( slectionService.PrimarySelection != comp)
+					if( selectionService.PrimarySelection != comp)
 					{
 						// Set before the selection is changed so that ss_SelectionChanged skips
 						// the event this causes.
 						this.rowIndexChanged = true;
-						slectionService.SetSelectedComponents(cc);
+						selectionService.SetSelectedComponents(cc);
 					}
                 }
             }

@@ -85,17 +85,17 @@ namespace RentaZo.Localization
 				object root = null;
 				object ctrl = null;
 
-				string method_name = (elements.getProperty("$this", "Type") as string);
+				string typeName = (elements.getProperty("$this", "Type") as string);
 				string form_name = (elements.getProperty("$this", "Name") as string);
 				// The root needs a component name, so a missing Name gets "[PlaceHolder]".
 				if (form_name == null)
 					form_name = "[PlaceHolder]";
 
-				if (method_name != null)
+				if (typeName != null)
 				{
 					try
 					{
-						lType = resolveComponentType(method_name);
+						lType = resolveComponentType(typeName);
 					}
 					catch {}
 				}
@@ -148,14 +148,14 @@ namespace RentaZo.Localization
 						else
 						{
 							lType = null;
-							method_name = null;
+							typeName = null;
 
-							method_name = (elements.getProperty(sName, "Type") as string);
-							if (method_name != null)
+							typeName = (elements.getProperty(sName, "Type") as string);
+							if (typeName != null)
 							{
 								try
 								{
-									lType = resolveComponentType(method_name);
+									lType = resolveComponentType(typeName);
 								}
 								catch { }
 							}

@@ -248,10 +248,10 @@ namespace RentaZo.Localization
                 // The grid docks left, and the designer is added to the same zone at index 1,
                 // below the grid.
                 WindowContent wc = this.DockingManager.AddContentWithState(this.translationGridContent, State.DockLeft);
-                Window dzn = this.DockingManager.AddContentToZone(this.designerContent, wc.ParentZone, 1);
+                Window designerWindow = this.DockingManager.AddContentToZone(this.designerContent, wc.ParentZone, 1);
                 // Zone areas are split 75 to 25 between grid and designer.
                 wc.ZoneArea = 75;
-                dzn.ZoneArea = 25;
+                designerWindow.ZoneArea = 25;
 			}
 
 			protected override void OnBeforeApply() {}

@@ -55,8 +55,8 @@ namespace RentaZo.Localization
                 // Any null along this chain (no active surface, no service, no control) is caught
                 // and ignored.
                 DesignSurface ds = em.getActiveSurface().DesignSurface;
-                ISelectionService slectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
-                this.localizationControl.setPropertyControlObject(slectionService.PrimarySelection);
+                ISelectionService selectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
+                this.localizationControl.setPropertyControlObject(selectionService.PrimarySelection);
             }
             catch 
             {

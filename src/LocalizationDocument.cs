@@ -67,10 +67,10 @@ namespace RentaZo.Localization
             try
             {
                 DesignSurface surface = em.getActiveSurface().DesignSurface;
-                ISelectionService session =
+                ISelectionService selectionService =
                     ((ISelectionService)(surface.GetService(typeof(ISelectionService))));
 
-                localizationControl.setPropertyControlObject(session.PrimarySelection);
+                localizationControl.setPropertyControlObject(selectionService.PrimarySelection);
             }
             catch
             {

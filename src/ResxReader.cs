@@ -190,15 +190,15 @@ namespace RentaZo.Localization
                 {
                     if (getlang.Contains("-"))
                     {
-                        string lang2 = getlang.Substring(0, getlang.IndexOf('-'));
-                        Hashtable lang3 = languages[lang2] as Hashtable;
-                        if (lang3 != null)
+                        string neutralName = getlang.Substring(0, getlang.IndexOf('-'));
+                        Hashtable neutral = languages[neutralName] as Hashtable;
+                        if (neutral != null)
                         {
-                            foreach (DictionaryEntry f in lang3)
+                            foreach (DictionaryEntry f in neutral)
                             {
                                 if (!ret.ContainsKey(f.Key)) ret.Add(f.Key, f.Value);
                                 else
-                                    foreach (DictionaryEntry d in (Hashtable)lang3[f.Key])
+                                    foreach (DictionaryEntry d in (Hashtable)neutral[f.Key])
                                         if (!((Hashtable)ret[f.Key]).ContainsKey(d.Key)) ((Hashtable)ret[f.Key]).Add(d.Key, d.Value);
                             }
                         }
@@ -331,10 +331,10 @@ namespace RentaZo.Localization
         private Hashtable readResxFile(TextReader resxContent)
         {
             NoBitmapResolutionService nbrs = new NoBitmapResolutionService();
-            string b = resxContent.ReadToEnd();
-            b = removeReferences(b);
+            string contents = resxContent.ReadToEnd();
+            contents = removeReferences(contents);
 
-            ResXResourceReader a = new ResXResourceReader(new StringReader(b), nbrs);
+            ResXResourceReader resxReader = new ResXResourceReader(new StringReader(contents), nbrs);
             Hashtable h = new Hashtable();
             Hashtable.Synchronized(h);
             Hashtable o = null;
@@ -343,7 +343,7 @@ namespace RentaZo.Localization
             IDictionaryEnumerator ide = null;
             try
             {
-                ide = a.GetEnumerator();
+                ide = resxReader.GetEnumerator();
             }
             catch (Exception temp)
             {
@@ -394,7 +394,7 @@ namespace RentaZo.Localization
             {
                 putHash(h, key, o);
             }
-            IDictionaryEnumerator meta = a.GetMetadataEnumerator();
+            IDictionaryEnumerator meta = resxReader.GetMetadataEnumerator();
             meta.Reset();
             while (meta.MoveNext())
             {
@@ -425,18 +425,18 @@ namespace RentaZo.Localization
                 if (fieldlist.ContainsKey(">>Parent"))
                 {
                     string ancestor = fieldlist[">>Parent"] as string;
-                    Hashtable fieldist2 = fieldlist;
-                    while (fieldist2 != null && fieldist2.ContainsKey(">>Parent"))
+                    Hashtable ancestorFields = fieldlist;
+                    while (ancestorFields != null && ancestorFields.ContainsKey(">>Parent"))
                     {
-                        ancestor = fieldist2[">>Parent"] as string;
+                        ancestor = ancestorFields[">>Parent"] as string;
                         if (key == ancestor)
                         {
-                            fieldist2.Remove(">>Parent");
+                            ancestorFields.Remove(">>Parent");
                         }
                         else
                         {
                             // A dotted parent such as "splitContainer1.Panel1" goes on from its object.
-                            fieldist2 = elements[ancestor.Split('.')[0]] as Hashtable;
+                            ancestorFields = elements[ancestor.Split('.')[0]] as Hashtable;
                         }
                     }
                     fieldlist["ancestor"] = ancestor;
@@ -484,14 +484,14 @@ namespace RentaZo.Localization
                 ((Hashtable)ret[ancestor])[control] = (elementlist);
             }
 
-            Hashtable retsretsret = new Hashtable();
+            Hashtable formDataByControl = new Hashtable();
 
             foreach (DictionaryEntry d in ret)
             {
-                retsretsret[d.Key] = new FormData((Hashtable)ret[d.Key]);
+                formDataByControl[d.Key] = new FormData((Hashtable)ret[d.Key]);
             }
 
-            return retsretsret;
+            return formDataByControl;
         }
 
         protected void putHash(Hashtable main, object key, Hashtable element)
@@ -528,21 +528,21 @@ namespace RentaZo.Localization
                 }
                 foreach (DictionaryEntry d in h[dhash.Key] as Hashtable)
                 {
-                    string e;
+                    string resourceName;
                     if (d.Key.ToString().StartsWith(">>"))
                     {
-                        e = ">>" + dhash.Key.ToString() + "." + d.Key.ToString().Substring(2);
+                        resourceName = ">>" + dhash.Key.ToString() + "." + d.Key.ToString().Substring(2);
                     }
                     else
                     {
-                        e = dhash.Key.ToString() + "." + d.Key.ToString();
+                        resourceName = dhash.Key.ToString() + "." + d.Key.ToString();
                     }
                     if (dhash.Key.ToString() == "RentaZoTempObject")
                     {
-                        e = d.Key.ToString();
+                        resourceName = d.Key.ToString();
                     }
-                    string f = dhash.Key.ToString() + "." + d.Key.ToString();
-                    if (diff == null || diff.Contains(f))
+                    string differenceKey = dhash.Key.ToString() + "." + d.Key.ToString();
+                    if (diff == null || diff.Contains(differenceKey))
                     {
                         PropertyInfo pi = null;
                         if (comp != null)
@@ -563,7 +563,7 @@ namespace RentaZo.Localization
                             }
                             try
                             {
-                                writer.AddResource(e, value);
+                                writer.AddResource(resourceName, value);
                             }
                             catch
                             { }
@@ -572,7 +572,7 @@ namespace RentaZo.Localization
                         {
                             try
                             {
-                                writer.AddResource(e, d.Value);
+                                writer.AddResource(resourceName, d.Value);
                             }
                             catch
                             { }
@@ -628,8 +628,8 @@ namespace RentaZo.Localization
         internal ArrayList loadDifference(TextReader resxContent)
         {
             ArrayList ret = new ArrayList();
-            ResXResourceReader rrr = new ResXResourceReader(resxContent);
-            foreach (DictionaryEntry entry in rrr)
+            ResXResourceReader resxReader = new ResXResourceReader(resxContent);
+            foreach (DictionaryEntry entry in resxReader)
             {
                 string ss;
                 if (entry.Key.ToString().Contains("."))
