@@ -45,18 +45,18 @@ namespace RentaZo.Localization
 			ArrayList errors = new ArrayList();
 			bool success = true;
  
-			string rootComponet;
+			string rootComponent;
  
 			//If no componets are found, start with a new Form.
 			if(this.elements == null) 
 			{
 				host.CreateComponent(typeof(Form));
-				rootComponet = "Form";
+				rootComponent = "Form";
 			} 
 
 			else 
 			{
-				rootComponet = "";
+				rootComponent = "";
 				Type controlType = null;
 				object basectrl = null; 
 				object val = null;
@@ -94,9 +94,9 @@ namespace RentaZo.Localization
 				}
 
 				string s = "";
-				Hashtable contems = new Hashtable();
+				Hashtable components = new Hashtable();
 				// "Base" names the root, so objects with no usable parent fall back to it.
-				contems.Add("Base", basectrl);
+				components.Add("Base", basectrl);
 
 				Hashtable parents = new Hashtable();
 
@@ -111,7 +111,7 @@ namespace RentaZo.Localization
 					{
 						if(s.Equals("$this"))
 						{
-							rootComponet = basectrl.GetType().FullName;;
+							rootComponent = basectrl.GetType().FullName;
 							val = basectrl;
 						} 
 						else 
@@ -138,7 +138,7 @@ namespace RentaZo.Localization
 							val = host.CreateComponent(controlType, compName);
 						}
 						if (val != null) 
-							contems.Add(s, val);
+							components.Add(s, val);
 
 					}
 					catch {}
@@ -149,7 +149,7 @@ namespace RentaZo.Localization
 						foreach (object prop in this.elements.getProperties(s))
 						{
 							//Invoke the property setters
-							Object Propvalue = null;
+							Object propValue = null;
 							PropertyInfo pi = null;
 							string propname = prop as string;
 							pi = val.GetType().GetProperty(propname);
@@ -167,8 +167,8 @@ namespace RentaZo.Localization
 									}
 									else
 									{
-										Propvalue = this.elements.getProperty(s, propname);
-										pi.SetValue(val, Propvalue, null);
+										propValue = this.elements.getProperty(s, propname);
+										pi.SetValue(val, propValue, null);
 									}
 								}
 								catch 
@@ -178,7 +178,7 @@ namespace RentaZo.Localization
 						}
 					}
 				}
-				foreach (DictionaryEntry de in contems)
+				foreach (DictionaryEntry de in components)
 				{
 					PropertyInfo parentProp = null;
 					if (de.Value != null) 
@@ -187,10 +187,8 @@ namespace RentaZo.Localization
 					}
 					string parentname = parents[de.Key] as string;
 
-					// missing parent fix
 					if (parentProp == null || parentname == null)
 						parentname = "Base"; // safe base parent
-					// end
 
 					Object parent = null;
 					// A dotted parent is walked through properties. For example,
@@ -202,7 +200,7 @@ namespace RentaZo.Localization
 						// GroupBox.TabControl parent hierarchy rendered						
 						char[] splitter = { '.' };
 						string[] v = parentname.Split(splitter);
-						parent = contems[v[0]];
+						parent = components[v[0]];
 						IEnumerator en = v.GetEnumerator();
 						en.Reset();
 						en.MoveNext();
@@ -215,7 +213,7 @@ namespace RentaZo.Localization
 					} 
 					else 
 					{
-						parent = contems[parentname];
+						parent = components[parentname];
 					}
 					try
 					{
@@ -239,7 +237,7 @@ namespace RentaZo.Localization
 
 			
 			//Register with the host to indicate a successfull loading.
-			host.EndLoad(rootComponet, success, errors);
+			host.EndLoad(rootComponent, success, errors);
 		}
 
 		/// <summary>
