@@ -132,8 +132,7 @@ namespace RentaZo.Localization
 
 		internal DesignSurface createDesignSurface()
 		{
-			DesignSurface ds = CreateDesignSurface(ServiceContainer);
-			return ds;
+			return CreateDesignSurface(ServiceContainer);
 		}
 
 		/// <summary>
@@ -188,14 +187,12 @@ namespace RentaZo.Localization
         /// </summary>
         private void cs_ComponentChanged(object sender, ComponentChangedEventArgs e)
         {
-            DesignSurface ds = this.getActiveSurface().DesignSurface;
             Control con = e.Component as Control;
             MemberDescriptor ms = e.Member;
 			if (ms == null || con == null || this.localizationDocument == null)
 				return;
 			string name = dataName(con);
-			string cp = "";
-			cp = name + "." + ms.Name;
+			string cp = name + "." + ms.Name;
             // Designer edits arrive as Width, Height, Left or Top, but resx stores Size and
             // Location. For example, a Width edit on button1 is recorded as "button1.Size".
             if (ms.Name == "Width" || ms.Name == "Height")
@@ -217,9 +214,7 @@ namespace RentaZo.Localization
 					position.row = i;
 					position.charPos = 0;
 					position.where = DocumentEditWhere.INTARGET;
-					string text = "";
-					text = Convert.ToString(e.NewValue);
-					s.Text = text;
+					s.Text = Convert.ToString(e.NewValue);
 					this.localizationDocument.setPosition(position);
 				}
 			}
@@ -274,12 +269,11 @@ namespace RentaZo.Localization
             // The default language table is read before every update. Any change from the stored
             // value adds the key to the difference list once, and the new value is then stored.
             Hashtable hash = this.getLanguageData("default"); 
-			string[] parts = new string[2];
 			char[] splitter = { '.' };
             string control = null;
 			// The name is split at the first dot only. For "panel1.label1.Text" this gives
 			// "panel1" and "label1.Text". A name without a dot names no property: nothing is updated.
-			parts = objname.Split(splitter, 2);
+			string[] parts = objname.Split(splitter, 2);
 			if (parts.Length < 2)
 				return null;
 
@@ -355,13 +349,11 @@ namespace RentaZo.Localization
 		/// </summary>
 		public void selectObjectOnSurface(string objname) 
 		{
-            Hashtable hash = this.getLanguageData("default");
-            string[] parts = new string[2];
             char[] splitter = { '.' };
 			string control = null;
 			if (objname.Contains(".")) 
 			{
-				parts = objname.Split(splitter, 2);
+				string[] parts = objname.Split(splitter, 2);
 				// Only the object part before the first dot is used for the lookup.
 				objname = parts[0];
 			}

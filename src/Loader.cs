@@ -148,7 +148,6 @@ namespace RentaZo.Localization
 						else
 						{
 							lType = null;
-							typeName = null;
 
 							typeName = (elements.getProperty(sName, "Type") as string);
 							if (typeName != null)
@@ -184,11 +183,10 @@ namespace RentaZo.Localization
 						{
 							object val = null;
 
-							PropertyInfo lProperty = null;
 							string propname = prop as string;
 							// Only names that are public properties of the created type are
 							// applied; others are dropped.
-							lProperty = ctrl.GetType().GetProperty(propname);
+							PropertyInfo lProperty = ctrl.GetType().GetProperty(propname);
 
 							if (lProperty != null)
 							{

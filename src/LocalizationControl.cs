@@ -337,7 +337,7 @@ namespace RentaZo.Localization
 
 			protected override void createContents()
 			{
-				LocalizationControl lc = (LocalizationControl)this.Container;
+				LocalizationControl lc = this.Container;
                 this.translationGridContent = this.DockingManager.Contents.Add(lc.splitTrgridAndFiltersorting, "Translation grid");
 				this.translationGridContent.CaptionBar = false;
 				this.translationGridContent.Icon = TranslationControl.IconTranslationGrid;

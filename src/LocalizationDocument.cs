@@ -203,7 +203,7 @@ namespace RentaZo.Localization
 
 							docData._translationStatusCollection.Add(status);
 						}
-						catch (Exception e)
+						catch
 						{
 						}
 

@@ -33,22 +33,19 @@ namespace RentaZo.Localization
 
 		public Type GetType(string name, bool throwOnError, bool ignoreCase)
 		{
-			Type type = Type.GetType(name, throwOnError, ignoreCase);
-			return type;
+			return Type.GetType(name, throwOnError, ignoreCase);
 		}
 
 		public Type GetType(string name, bool throwOnError)
 		{
 			if (name.StartsWith("System.Drawing.Bitmap"))
 				return typeof(object);
-			Type type = Type.GetType(name, throwOnError);
-			return type;
+			return Type.GetType(name, throwOnError);
 		}
 
 		public Type GetType(string name)
 		{
-			Type type = Type.GetType(name);
-			return type;
+			return Type.GetType(name);
 		}
 
 		public void ReferenceAssembly(AssemblyName name)
@@ -63,8 +60,7 @@ namespace RentaZo.Localization
 		{
 			if (name.StartsWith("System.Drawing.Bitmap"))
 				return null;
-			Type type = Type.GetType(name, throwOnError);
-			return type;
+			return Type.GetType(name, throwOnError);
 		}
 	}
 }

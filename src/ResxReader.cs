@@ -33,8 +33,7 @@ namespace RentaZo.Localization
 
         public Type GetType(string name, bool throwOnError, bool ignoreCase)
         {
-            var ret = Type.GetType(name, throwOnError, ignoreCase);
-            return ret;
+            return Type.GetType(name, throwOnError, ignoreCase);
         }
 
         public Type GetType(string name, bool throwOnError)
@@ -43,33 +42,27 @@ namespace RentaZo.Localization
             {
                 return typeof(System.Object);
             }
-            var ret = Type.GetType(name, throwOnError);
-            return ret;
+            return Type.GetType(name, throwOnError);
         }
 
         public Type GetType(string name)
         {
-            var ret = Type.GetType(name);
-            return ret;
+            return Type.GetType(name);
         }
 
         public void ReferenceAssembly(AssemblyName name)
         {
-            int d = 0;
-            d++;
         }
 
         #region ITypeResolutionService Members
 
         Type ITypeResolutionService.GetType(string name, bool throwOnError)
         {
-            TypeConverter tc = new TypeConverter();
             if (name.StartsWith("System.Drawing.Bitmap"))
             {
                 return null;
             }
-            var ret = Type.GetType(name, throwOnError);
-            return ret;
+            return Type.GetType(name, throwOnError);
         }
 
         #endregion
@@ -227,7 +220,7 @@ namespace RentaZo.Localization
             foreach (DictionaryEntry d in languages)
             {
                 string st = d.Key as String;
-                ret[i] = (st);
+                ret[i] = st;
                 i++;
             }
             return ret;
@@ -251,7 +244,7 @@ namespace RentaZo.Localization
             foreach (DictionaryEntry de in controls)
             {
                 string st = de.Key as String;
-                ret[i] = (st);
+                ret[i] = st;
                 i++;
             }
             return ret;
@@ -336,7 +329,6 @@ namespace RentaZo.Localization
 
             ResXResourceReader resxReader = new ResXResourceReader(new StringReader(contents), nbrs);
             Hashtable h = new Hashtable();
-            Hashtable.Synchronized(h);
             Hashtable o = null;
             string key = "";
 
@@ -353,8 +345,8 @@ namespace RentaZo.Localization
                 while (ide.MoveNext())
                 {
 
-                    string first = "";
-                    string second = "";
+                    string first;
+                    string second;
 
                     if (ide.Key.ToString().Contains("."))
                     {
@@ -386,7 +378,6 @@ namespace RentaZo.Localization
                         }
                         key = first;
                         o = new Hashtable();
-                        Hashtable.Synchronized(o);
                         o.Add(second, ide.Value);
                     }
                 }
@@ -481,7 +472,7 @@ namespace RentaZo.Localization
                 {
                     ret[ancestor] = new Hashtable();
                 }
-                ((Hashtable)ret[ancestor])[control] = (elementlist);
+                ((Hashtable)ret[ancestor])[control] = elementlist;
             }
 
             Hashtable formDataByControl = new Hashtable();
@@ -505,7 +496,7 @@ namespace RentaZo.Localization
                 Hashtable temp = (Hashtable)main[key];
                 foreach (DictionaryEntry d in element)
                 {
-                    temp[d.Key] = (d.Value);
+                    temp[d.Key] = d.Value;
                 }
             }
         }
@@ -599,13 +590,12 @@ namespace RentaZo.Localization
         public string writeResxUpdated(SegmentCollection segmentedText, DesignSurface ds)
         {
             Hashtable h = getLanguageData("default");
-            string[] arr = new string[2];
             var sep = new char[] { '.' };
             foreach (Segment s in segmentedText)
             {
                 Random r = new Random();
                 if (s.Context == null) s.Context = "Sample.sample" + r.Next().ToString();
-                arr = s.Context.Split(sep, 2);
+                string[] arr = s.Context.Split(sep, 2);
                 if (h.ContainsKey(arr[0]))
                 {
                     Hashtable c = h[arr[0]] as Hashtable;
