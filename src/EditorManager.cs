@@ -222,12 +222,20 @@ namespace RentaZo.Localization
 		}
 
 		/// <summary>
-		/// The name the resources give a designed component: "$this" for the surface's root, which
-		/// writeResxFile also takes as Components[0], else the component's own name.
+		/// The name the resources give a designed component: "$this" for the surface's root,
+		/// Components[0], else the component's own name. dataComponent maps it back.
 		/// </summary>
 		internal static string dataName(IComponent component)
 		{
 			return component.Site.Container.Components[0] == component ? "$this" : component.Site.Name;
+		}
+
+		/// <summary>
+		/// The designed component that a data name stands for on the surface: its root for "$this".
+		/// </summary>
+		internal static IComponent dataComponent(DesignSurface ds, string name)
+		{
+			return name == "$this" ? ds.ComponentContainer.Components[0] : ds.ComponentContainer.Components[name];
 		}
 
         /// <summary>
@@ -313,7 +321,7 @@ namespace RentaZo.Localization
                 //frissitjuk
                 ISelectionService selectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
                 
-                Component comp = (parts[0] == "$this" ? ds.ComponentContainer.Components[0] : ds.ComponentContainer.Components[parts[0]]) as Component;
+                Component comp = dataComponent(ds, parts[0]) as Component;
                 if (comp != null)
                 {
                     try
@@ -369,7 +377,7 @@ namespace RentaZo.Localization
             {
                 DesignSurface ds = this.getEditor(control).DesignSurface;
                 ISelectionService selectionService = (ISelectionService)ds.GetService(typeof(ISelectionService));
-                Component comp = (objname == "$this" ? ds.ComponentContainer.Components[0] : ds.ComponentContainer.Components[objname]) as Component;
+                Component comp = dataComponent(ds, objname) as Component;
                 if (comp != null &&  selectionService != null)
                 {
                     Component[] comps = { comp };

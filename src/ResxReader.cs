@@ -508,15 +508,7 @@ namespace RentaZo.Localization
 
             foreach (DictionaryEntry dhash in h)
             {
-                object comp;
-                if (!((dhash.Key as string) == "$this"))
-                {
-                    comp = ds.ComponentContainer.Components[dhash.Key as string];
-                }
-                else
-                {
-                    comp = ds.ComponentContainer.Components[0];
-                }
+                object comp = EditorManager.dataComponent(ds, dhash.Key as string);
                 foreach (DictionaryEntry d in h[dhash.Key] as Hashtable)
                 {
                     string resourceName;
